@@ -1,0 +1,69 @@
+using UnityEngine;
+[System.Serializable]
+public class ItemSaveData
+{
+    public int haveAmount;
+}
+
+
+public class ItemPanel : MonoBehaviour
+{
+
+
+    public Transform contentBG;
+
+    public GameObject itemContentPrefab;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+
+    // Update is called once per frame
+    void Update () {
+	
+	}
+
+
+    public void Init()
+    {
+        int loopCount = 0;
+        for(int i = 0; i < Item.s_item.itemList.Length;i++)
+        {
+            if(SavableSingleton<SaveData>.Instance.itemSaveDataList[i].haveAmount > 0)
+            {
+                loopCount++;
+                GameObject newObj = Instantiate(itemContentPrefab);
+                newObj.transform.SetParent(contentBG);
+                newObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+                newObj.transform.localScale = new Vector3(1f, 1f, 1f);
+                ItemContent itemContent = newObj.GetComponent<ItemContent>();
+                itemContent.ContentInit(Item.s_item.itemList[i], i);
+            }
+
+        }
+        var panelSize = contentBG.GetComponent<RectTransform>().sizeDelta;
+        if (loopCount <= 3)
+        {
+            contentBG.GetComponent<RectTransform>().sizeDelta = new Vector2(panelSize.x, 750);
+        }
+        else
+        {
+            contentBG.GetComponent<RectTransform>().sizeDelta = new Vector2(panelSize.x, 180 * loopCount + 20);
+        }
+        gameObject.SetActive(true);
+    }
+
+
+    public void SelfClose()
+    {
+        SoundManager.Instance.PlaySE(1);
+        Hero.s_hero.touchPoint.WaitHero();
+        gameObject.SetActive(false);
+        foreach (Transform n in contentBG.transform)
+        {
+            Destroy(n.gameObject);
+        }
+    }
+}

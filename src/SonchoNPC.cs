@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+
+public class SonchoNPC : NPC {
+	[Multiline]
+	public string[] rank0;
+	[Multiline]
+	public string[] rank1;
+	[Multiline]
+	public string[] rank2;
+	[Multiline]
+	public string[] rank3;
+	[Multiline]
+	public string[] rank4;
+	[Multiline]
+	public string[] rank5;
+	[Multiline]
+	public string[] rank6;
+	[Multiline]
+	public string[] rank7;
+	[Multiline]
+	public string[] rank8;
+	[Multiline]
+	public string[] rank9;
+
+	ArrayList talkArrayList;
+
+	void Start(){
+		talkArrayList = new ArrayList ();
+		talkArrayList.Add (rank0);
+		talkArrayList.Add (rank1);
+		talkArrayList.Add (rank2);
+		talkArrayList.Add (rank3);
+		talkArrayList.Add (rank4);
+		talkArrayList.Add (rank5);
+		talkArrayList.Add (rank6);
+		talkArrayList.Add (rank7);
+		talkArrayList.Add (rank8);
+		talkArrayList.Add (rank9);
+	}
+
+	public override void HitedHero(){
+		
+		int rank = SaveData.Instance.eventRank;
+
+        //もしまだ、クリアしたばかりならば、次のランクは表示しないようにしたい
+        if (rank == SaveData.Instance.mapRank)
+        {
+            //評価を聞いていないならば聞く
+            if (SaveData.Instance.openReviewBoolInt == 0 && rank == 3)
+            {
+                CommonCanvas.s_commonCanvas.OpenReviewPanel();
+            }
+            else
+            {
+                CommonCanvas.s_commonCanvas.textBox.GetText((string[])talkArrayList[rank]);
+                SaveData.Instance.mapRank++;
+
+                SaveData.Instance.Save();
+
+            }
+        }
+		else{
+			CommonCanvas.s_commonCanvas.textBox.ShowLevelText(talkList);
+		}
+    }
+}

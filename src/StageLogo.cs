@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StageLogo : MonoBehaviour
+{
+    public void SelfClose() {
+        gameObject.SetActive(false);
+    }
+}
