@@ -1,10 +1,4 @@
 using UnityEngine;
-[System.Serializable]
-public class ItemSaveData
-{
-    public int haveAmount;
-}
-
 
 public class ItemPanel : MonoBehaviour
 {
