@@ -63,6 +63,7 @@ namespace UnityEngine
         public static GameObject Prefab(GameObject go)
         {
             Root(go).inWorld = false;
+            roots.Remove(Root(go));
             return go;
         }
 

@@ -16,11 +16,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0f, 0f); }
-        }
-
         public float magnitude
         {
             get { return (float)Math.Sqrt(x * x + y * y); }
@@ -134,16 +129,6 @@ namespace UnityEngine
             this.z = 0f;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0f, 0f, 0f); }
-        }
-
-        public static Vector3 one
-        {
-            get { return new Vector3(1f, 1f, 1f); }
-        }
-
         public static Vector3 forward
         {
             get { return new Vector3(0f, 0f, 1f); }
@@ -159,13 +144,8 @@ namespace UnityEngine
             get
             {
                 float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
+                return m > 1e-5f ? this / m : new Vector3();
             }
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -265,9 +245,14 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white
+        public static Color red
         {
-            get { return new Color(1f, 1f, 1f, 1f); }
+            get { return new Color(1f, 0f, 0f, 1f); }
+        }
+
+        public static Color blue
+        {
+            get { return new Color(0f, 0f, 1f, 1f); }
         }
 
         public static implicit operator Color(Color32 c)
@@ -324,6 +309,11 @@ namespace UnityEngine
         public static float Log10(float f)
         {
             return (float)Math.Log10(f);
+        }
+
+        public static float Pow(float f, float p)
+        {
+            return (float)Math.Pow(f, p);
         }
 
         public static float Atan2(float y, float x)

@@ -23,7 +23,7 @@ namespace UnityEngine
                 bool own = t.Assembly == engine;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly)
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly)
                     {
                         continue;
                     }
@@ -54,7 +54,7 @@ namespace UnityEngine
                 return own;
             }
             return type.IsPrimitive || type.IsEnum || type.IsValueType || type == typeof(string)
-                || typeof(Object).IsAssignableFrom(type) || type.IsSerializable;
+                || typeof(Object).IsAssignableFrom(type) || type.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static object Copy(object value, Dictionary<object, object> map)
