@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -12,6 +13,49 @@ using UnityEngine;
 static class Play
 {
     public static readonly string SaveFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+
+    // A new game that starts at scene; setup first edits the save, as an earlier session would have.
+    public static void Start(string scene, Action<SaveData> setup = null)
+    {
+        New();
+        if (setup != null)
+        {
+            setup(SaveData.Instance);
+            SaveData.Instance.Save();
+        }
+        Scenes.Register();
+        UnityPlayer.Boot(scene);
+        UnityPlayer.Frame();
+    }
+
+    // A saved game that has seen the prologue and starts at Home.
+    public static void Home(Action<SaveData> setup = null)
+    {
+        Start("Home", save =>
+        {
+            save.firstGame = 1;
+            if (setup != null)
+            {
+                setup(save);
+            }
+        });
+    }
+
+    // Runs the host's commands; gives what they print.
+    public static string Run(params string[] lines)
+    {
+        StringBuilder output = new StringBuilder();
+        foreach (string line in lines)
+        {
+            output.Append(Commands.Run(line));
+        }
+        return output.ToString();
+    }
+
+    public static string Show()
+    {
+        return Commands.Show();
+    }
 
     // Starts over with no save.
     public static void New()
