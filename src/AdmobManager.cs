@@ -60,6 +60,7 @@ public class AdmobManager : MonoBehaviour
     {
         //広告が閉じられたことを受けてインタースティシャルは表示されていない状態を表現
         is_close_interstitial = true;
+        RequestInterstitial();
     }
 
     public void ShowInter()

@@ -70,6 +70,7 @@ public class Soubi : MonoBehaviour {
 			catch (System.NullReferenceException)
 			{
 				SavableSingleton<SaveData>.Instance.bukiSaveDataList[i] = new SoubiSaveData();
+				bukiList[i].Init(0);
 				if (i == 0)
 				{
 					SavableSingleton<SaveData>.Instance.bukiSaveDataList[i].getBoolInt = 1;
@@ -87,6 +88,7 @@ public class Soubi : MonoBehaviour {
 			catch (System.NullReferenceException)
 			{
 				SavableSingleton<SaveData>.Instance.bouguSaveDataList[i] = new SoubiSaveData();
+				bouguList[i].Init(0);
 				if (i == 0)
 				{
 					SavableSingleton<SaveData>.Instance.bouguSaveDataList[i].getBoolInt = 1;
