@@ -3,6 +3,7 @@
  * and a save file of the test's own. The tests run one at a time.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -64,34 +65,40 @@ static class Play
         Restart();
     }
 
+    // The game's static fields as they were before any test ran.
+    static readonly Dictionary<FieldInfo, object> firstValues = FirstValues();
+
+    static Dictionary<FieldInfo, object> FirstValues()
+    {
+        Dictionary<FieldInfo, object> values = new Dictionary<FieldInfo, object>();
+        List<Type> types = new List<Type>(typeof(Hero).Assembly.GetTypes());
+        types.Add(typeof(SavableSingleton<SaveData>));
+        foreach (Type type in types)
+        {
+            if (type.ContainsGenericParameters)
+            {
+                continue;
+            }
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly)
+                {
+                    values[f] = f.GetValue(null);
+                }
+            }
+        }
+        return values;
+    }
+
     // What a restart of the program does: the save file stays, everything else starts over.
     public static void Restart()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", SaveFile);
         Environment.SetEnvironmentVariable("RANDOM_SEED", "7");
         UnityPlayer.Clear();
-        foreach (Type type in typeof(Hero).Assembly.GetTypes())
+        foreach (KeyValuePair<FieldInfo, object> pair in firstValues)
         {
-            if (!type.ContainsGenericParameters)
-            {
-                ResetStatics(type);
-            }
-        }
-        ResetStatics(typeof(SavableSingleton<SaveData>));
-    }
-
-    static void ResetStatics(Type type)
-    {
-        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-        {
-            if (!f.IsLiteral && !f.IsInitOnly)
-            {
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            }
-        }
-        if (type.TypeInitializer != null)
-        {
-            type.TypeInitializer.Invoke(null, null);
+            pair.Key.SetValue(null, pair.Value);
         }
     }
 }
