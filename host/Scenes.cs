@@ -189,6 +189,8 @@ public static class Scenes
         MoveFloor stairs = Point<MoveFloor>("Stairs", 8f, 0f);
         stairs.nextFloorName = "Game" + n + "-2";
         stairs.startPointNum = 0;
+        // A rock: solid, the hero stops on bumping into it.
+        Build.Circle(Build.Add<Block>("Rock", null, -6f, 6f).gameObject, 0.3f, false);
     }
 
     static void BuildGameB2(int n)
