@@ -15,7 +15,7 @@ static class Play
 {
     public static readonly string SaveFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
 
-    // A new game that starts at scene; setup first edits the save, as an earlier session would have.
+    // A new game that starts at scene; setup first edits the save, as an earlier run would have.
     public static void Start(string scene, Action<SaveData> setup = null)
     {
         New();
