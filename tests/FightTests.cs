@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 using UnityEngine;
@@ -91,19 +90,9 @@ public class FightTests
         DieInGame8(0);
         Play.Run("wait 4");
         Assert.Contains("ContinueButton (off)", Play.Show());
-        StringWriter printed = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(printed);
-        try
-        {
-            Play.Run("press HomeButton", "wait 1");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string printed = Play.Output(false, () => Play.Run("press HomeButton", "wait 1"));
         Assert.Contains("scene Home", Play.Show());
-        Assert.Contains("Interstitial ad shown", printed.ToString());
+        Assert.Contains("Interstitial ad shown", printed);
         Assert.Equal(500, SaveData.Instance.moneyData.gold);
     }
 

@@ -1,19 +1,10 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 public class PanelTests
 {
-    // A restarted program loads scene first.
-    static void Boot(string scene)
-    {
-        Scenes.Register();
-        UnityPlayer.Boot(scene);
-        UnityPlayer.Frame();
-    }
-
     // Companion slots as the canvas makes them, with companion n recruited.
     static void Friends(SaveData save, int n, int plus)
     {
@@ -24,29 +15,11 @@ public class PanelTests
         save.friendDataList[n] = new FriendData { getBoolInt = 1, plusAmount = plus };
     }
 
-    // What the game writes to standard error (the store's log) or standard output (the ads) while run runs.
-    static string Output(bool error, Action run)
-    {
-        TextWriter old = error ? Console.Error : Console.Out;
-        Action<TextWriter> set = error ? Console.SetError : (Action<TextWriter>)Console.SetOut;
-        StringWriter sw = new StringWriter();
-        try
-        {
-            set(sw);
-            run();
-        }
-        finally
-        {
-            set(old);
-        }
-        return sw.ToString();
-    }
-
     [Fact]
     public void CrystalShopAnswersUnpaidAndLetsThePlayerTryAgain()
     {
         Play.Home();
-        string log = Output(true, () => Play.Run("press ShopButton", "press Kakin1", "wait 0.5", "press Kakin1", "wait 0.5"));
+        string log = Play.Output(true, () => Play.Run("press ShopButton", "press Kakin1", "wait 0.5", "press Kakin1", "wait 0.5"));
         Assert.Equal(2, log.Split("購入失敗").Length - 1);
         Assert.Equal(5, SaveData.Instance.moneyData.redCrystal);
         Assert.Contains("RedCrystal: 5", Play.Show());
@@ -201,7 +174,7 @@ public class PanelTests
     {
         Play.Home(save => save.koukokuAmount = 8);
         Play.Run("tap 2.5 2.5", "wait 1.5", "tap 2.5 2.5");
-        Assert.Contains("Rewarded video shown", Output(false, () => Play.Run("press DougaPanel/YesButton")));
+        Assert.Contains("Rewarded video shown", Play.Output(false, () => Play.Run("press DougaPanel/YesButton")));
         Assert.Equal(10, SaveData.Instance.moneyData.blueCrystal);
         Play.Run("tap 2.5 2.5", "wait 0.2");
         string screen = Play.Show();
@@ -217,7 +190,7 @@ public class PanelTests
         Assert.Contains("bgmMute=true seMute=true", Play.Show());
         UnityPlayer.Quit();
         Play.Restart();
-        Boot("Home");
+        Play.Boot("Home");
         Assert.Contains("bgmMute=true seMute=true", Play.Show());
         string screen = Play.Run("press SettingButton", "show");
         Assert.Contains("toggle CommonCanvas/Setting/BgmToggle off", screen);
@@ -271,7 +244,7 @@ public class PanelTests
         int gold = SaveData.Instance.moneyData.gold;
         Assert.True(exp > 0 && gold > 100);
         Play.Restart();
-        Boot("Title");
+        Play.Boot("Title");
         Play.Run("wait 1.5");
         Assert.Contains("scene Home", Play.Show());
         Assert.Equal(exp, SaveData.Instance.heroSaveData.totalExp);
@@ -280,7 +253,7 @@ public class PanelTests
         Play.Run("press SettingButton", "press ResetButton");
         UnityPlayer.Quit();
         Play.Restart();
-        Boot("Title");
+        Play.Boot("Title");
         Play.Run("wait 1.5");
         Assert.Contains("scene Prologe", Play.Show());
     }

@@ -24,9 +24,33 @@ static class Play
             setup(SaveData.Instance);
             SaveData.Instance.Save();
         }
+        Boot(scene);
+    }
+
+    // What a started program does: it loads scene first.
+    public static void Boot(string scene)
+    {
         Scenes.Register();
         UnityPlayer.Boot(scene);
         UnityPlayer.Frame();
+    }
+
+    // What the game writes to standard error (error) or standard output while run runs.
+    public static string Output(bool error, Action run)
+    {
+        TextWriter old = error ? Console.Error : Console.Out;
+        Action<TextWriter> set = error ? Console.SetError : (Action<TextWriter>)Console.SetOut;
+        StringWriter output = new StringWriter();
+        try
+        {
+            set(output);
+            run();
+        }
+        finally
+        {
+            set(old);
+        }
+        return output.ToString();
     }
 
     // A saved game that has seen the prologue and starts at Home.

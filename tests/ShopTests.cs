@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 using UnityEngine;
@@ -42,18 +41,8 @@ public class ShopTests
         Assert.Equal("Cloth", Text("StatusPanel/BouguName"));
         Assert.Equal("+2", Text("StatusPanel/TenseiCount"));
 
-        TextWriter stdout = Console.Out;
-        StringWriter shared = new StringWriter();
-        Console.SetOut(shared);
-        try
-        {
-            Play.Run("press TweetButton");
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        Assert.Contains("Share: 勇パラRPG　現在レベル3\n転生回数2", shared.ToString());
+        string shared = Play.Output(false, () => Play.Run("press TweetButton"));
+        Assert.Contains("Share: 勇パラRPG　現在レベル3\n転生回数2", shared);
     }
 
     [Fact]

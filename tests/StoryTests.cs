@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -110,7 +109,7 @@ public class StoryTests
         Assert.Contains("ReviewPanel/Text: Please review the game!", Play.Show());
         Assert.Equal(3, SaveData.Instance.mapRank);
         Assert.Equal(1, SaveData.Instance.openReviewBoolInt);
-        string printed = Printed(() => Play.Run("press ReviewButton1"));
+        string printed = Play.Output(false, () => Play.Run("press ReviewButton1"));
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.ralbevia.yupara", printed);
         Assert.DoesNotContain("ReviewPanel", Play.Show());
     }
@@ -216,7 +215,7 @@ public class StoryTests
     [Fact]
     public void SecondInterstitialShowsAfterFirstClosed()
     {
-        string printed = Printed(() =>
+        string printed = Play.Output(false, () =>
         {
             Play.Home(save => save.koukokuAmount = 4);
             SaveData.Instance.koukokuAmount = 11;
@@ -228,7 +227,7 @@ public class StoryTests
 
     static int AdsOnStart(string scene, int count)
     {
-        string printed = Printed(() =>
+        string printed = Play.Output(false, () =>
         {
             Play.Start(scene, save =>
             {
@@ -238,21 +237,5 @@ public class StoryTests
             Play.Run("wait 0.5");
         });
         return Regex.Matches(printed, "Interstitial ad shown").Count;
-    }
-
-    static string Printed(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
     }
 }
