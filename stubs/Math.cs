@@ -73,16 +73,6 @@ namespace UnityEngine
             return new Vector2(a.x / d, a.y / d);
         }
 
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            return a.x == b.x && a.y == b.y;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b)
-        {
-            return !(a == b);
-        }
-
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
@@ -91,21 +81,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 && this == (Vector2)other;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
         }
     }
 
@@ -197,22 +172,12 @@ namespace UnityEngine
         {
             return HashCode.Combine(x, y, z);
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-        }
     }
 
     public struct Quaternion
     {
         // The stand-in keeps the euler angles (degrees) it was made from; nothing rotates.
         public Vector3 eulerAngles;
-
-        public static Quaternion identity
-        {
-            get { return new Quaternion(); }
-        }
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -258,11 +223,6 @@ namespace UnityEngine
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 
