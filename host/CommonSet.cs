@@ -661,10 +661,11 @@ public static class CommonSet
         heel.heelAmount = 50;
         HeelItem full = ItemObj<HeelItem>(t, 1, "FullHeelItem", "Heals all HP.", 100);
         full.heelAmount = -1;
+        ItemExp exp = ItemObj<ItemExp>(t, 2, "ItemExp", "Gives 20 experience.", 50);
+        exp.expAmount = 20;
         item.itemList = new ItemScript[]
         {
-            heel, full,
-            ItemObj<ItemExp>(t, 2, "ItemExp", "Gives experience.", 50),
+            heel, full, exp,
             ItemObj<MoveItem>(t, 3, "MoveItem", "Takes you back to the village.", 30),
         };
     }

@@ -51,7 +51,6 @@ public class GameMaster : MonoBehaviour
     public void Init()
     {
         CommonCanvas.s_commonCanvas.ShowStageLogo(stageName);
-        SavableSingleton<SaveData>.Instance.koukokuAmount++;
         SavableSingleton<SaveData>.Instance.Save();
         Hero.s_hero.SetNoneEnemy();
             try

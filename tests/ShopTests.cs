@@ -187,6 +187,8 @@ public class ShopTests
         Play.Run("press ItemPanel/ContentBG/2/UseButton");
         Assert.Equal(1, SaveData.Instance.itemSaveDataList[2].haveAmount);
         Assert.Equal("X 1", Text("ItemPanel/ContentBG/ItemContent(Clone)/ItemAmount"));
+        Assert.Equal(20, SaveData.Instance.heroSaveData.totalExp);
+        Assert.Equal(2, Hero.s_hero.status.level);
 
         Play.Run("press ItemPanel/ContentBG/3/UseButton", "wait 0.5");
         Assert.Contains("scene Home", Play.Show());

@@ -204,12 +204,21 @@ public class StoryTests
     }
 
     [Fact]
-    public void StageStartShowsInterstitialWhenCountHitsFiveOfSeven()
+    public void FifthStageStartOfANewGameShowsTheInterstitial()
     {
-        Assert.Equal(1, AdsOnStart("Home", 4));
-        Assert.Equal(0, AdsOnStart("Home", 5));
-        Assert.Equal(1, AdsOnStart("Game1", 11));
-        Assert.Equal(0, AdsOnStart("Game1", 3));
+        Play.Home();
+        List<int> ads = new List<int>();
+        foreach (string scene in new[] { "Game1", "Game1-2", "Home", "Game2", "Game2-2", "Home" })
+        {
+            string printed = Play.Output(false, () =>
+            {
+                SceneManager.LoadScene(scene);
+                Play.Run("wait 0.5");
+            });
+            ads.Add(Regex.Matches(printed, "Interstitial ad shown").Count);
+        }
+        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0 }, ads);
+        Assert.Equal(7, SaveData.Instance.koukokuAmount);
     }
 
     [Fact]
@@ -223,19 +232,5 @@ public class StoryTests
             Play.Run("wait 0.5");
         });
         Assert.Equal(2, Regex.Matches(printed, "Interstitial ad shown").Count);
-    }
-
-    static int AdsOnStart(string scene, int count)
-    {
-        string printed = Play.Output(false, () =>
-        {
-            Play.Start(scene, save =>
-            {
-                save.firstGame = 1;
-                save.koukokuAmount = count;
-            });
-            Play.Run("wait 0.5");
-        });
-        return Regex.Matches(printed, "Interstitial ad shown").Count;
     }
 }
