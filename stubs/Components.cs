@@ -168,8 +168,7 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public AnimationClip clip;
-        [NonSerialized] float playTime;
-        [NonSerialized] int lastFrame = -1;
+        [NonSerialized] internal float playTime;
 
         public void SetTrigger(string name)
         {
@@ -188,11 +187,6 @@ namespace UnityEngine
 
         void Play(float deltaTime)
         {
-            if (lastFrame != UnityPlayer.frameCount - 1)
-            {
-                playTime = 0f;
-            }
-            lastFrame = UnityPlayer.frameCount;
             float from = playTime;
             playTime += deltaTime * speed;
             while (true)

@@ -31,7 +31,6 @@ namespace UnityEngine
         internal static bool mouseDown;
         static bool mouseSet;
         static bool mouseBefore;
-        internal static int frameCount;
 
         public static List<GameObject> Roots
         {
@@ -100,7 +99,6 @@ namespace UnityEngine
         public static void Frame()
         {
             float step = Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f;
-            frameCount++;
             Action[] answers = later.ToArray();
             later.Clear();
             foreach (Action a in answers)
@@ -197,7 +195,8 @@ namespace UnityEngine
             return !g.destroyed && Root(g).inWorld;
         }
 
-        // Awake for every behaviour that is now active for the first time (held back while a scene is built).
+        // Awake for every behaviour that is now active for the first time (held back while a scene is built);
+        // an animator starts its clip over.
         internal static void Activate(GameObject g)
         {
             if (holdAwake > 0 || !Live(g) || !g.activeInHierarchy)
@@ -211,6 +210,11 @@ namespace UnityEngine
                 {
                     b.awoken = true;
                     Send(b, "Awake");
+                }
+                Animator a = c as Animator;
+                if (a != null)
+                {
+                    a.playTime = 0f;
                 }
             }
             foreach (Transform t in g.transform.children.ToArray())

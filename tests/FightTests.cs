@@ -191,6 +191,8 @@ public class FightTests
     public void MagicHitsTappedEnemySeveralTimesThenCoolsDown()
     {
         Play.Start("Game1-2");
+        // No speed: the longest burst.
+        Hero.s_hero.status.speed = 0f;
         Enemy boss = Foe("Boss");
         long hp = boss.status.hp;
         Play.Run("press MagicButton", "tap -4 9", "wait 0.3");
@@ -199,10 +201,12 @@ public class FightTests
         // At least four hits of 10 (the weak hero's magic) x 0.9 or more.
         Assert.True(boss.status.hp <= hp - 4 * 9);
         Assert.Contains("MagicText: 98", Play.Show());
+        Play.Run("wait 4");
+        Assert.DoesNotContain("DamageText", Play.Show());
 
         Play.Run("press MagicButton");
         Assert.DoesNotContain("MagicButtonEffect", Play.Show());
-        Play.Run("wait 99");
+        Play.Run("wait 95");
         Assert.Contains("MagicText: MAGIC", Play.Show());
         Play.Run("press MagicButton");
         Assert.Contains("MagicButtonEffect", Play.Show());
