@@ -1,8 +1,8 @@
 /*
  * Stand-in of Unity's camera, 2D physics, sprites, animator, audio and Resources, with the
  * behaviour the game relies on: circle colliders that send trigger and collision messages after
- * each fixed step, a raycast under a point, an animator that plays a clip of timed events, audio
- * that plays for its clip's length, and blank placeholder sprites.
+ * each fixed step and keep solid ones apart, a raycast under a point, an animator that plays a clip
+ * of timed events, audio that plays for its clip's length, and blank placeholder sprites.
  */
 using System;
 using System.Collections.Generic;
@@ -71,6 +71,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         static HashSet<KeyValuePair<Collider2D, Collider2D>> contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+        // Where each solid collider stood after the last step.
+        static Dictionary<Collider2D, Vector3> solids = new Dictionary<Collider2D, Vector3>();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -89,6 +91,8 @@ namespace UnityEngine
 
         // Pairs that start to overlap get OnTriggerEnter2D (either a trigger) or OnCollisionEnter2D;
         // trigger pairs that stop get OnTriggerExit2D. A collider never touches its own object tree.
+        // A solid collider that moved into another solid one then goes back to touching distance along
+        // the line between their centres (the other stays), and the two are no longer in contact.
         internal static void Step()
         {
             List<Collider2D> all = UnityPlayer.Running<Collider2D>();
@@ -131,12 +135,46 @@ namespace UnityEngine
                     UnityPlayer.SendToObject(p.Value.gameObject, "OnTriggerExit2D", p.Key);
                 }
             }
+            foreach (KeyValuePair<Collider2D, Collider2D> p in new List<KeyValuePair<Collider2D, Collider2D>>(now))
+            {
+                if (!p.Key.isTrigger && !p.Value.isTrigger && (Separate(p.Key, p.Value) || Separate(p.Value, p.Key)))
+                {
+                    now.Remove(p);
+                }
+            }
+            solids.Clear();
+            foreach (Collider2D c in all)
+            {
+                if (!c.isTrigger)
+                {
+                    solids[c] = c.transform.position;
+                }
+            }
             contacts = now;
+        }
+
+        static bool Separate(Collider2D mover, Collider2D other)
+        {
+            Vector3 before;
+            if (!solids.TryGetValue(mover, out before) || before == mover.transform.position)
+            {
+                return false;
+            }
+            Vector2 away = (Vector2)mover.transform.position - (Vector2)other.transform.position;
+            if (away.magnitude == 0f)
+            {
+                away = (Vector2)before - (Vector2)other.transform.position;
+            }
+            // A hair beyond touching, so that rounding does not count the two as touching still.
+            Vector2 to = (Vector2)other.transform.position + away / away.magnitude * (mover.Reach + other.Reach + 0.0001f);
+            mover.transform.position = new Vector3(to.x, to.y, mover.transform.position.z);
+            return true;
         }
 
         internal static void Clear()
         {
             contacts.Clear();
+            solids.Clear();
         }
     }
 

@@ -55,7 +55,9 @@ public class StoryTests
         Assert.InRange(Hero.s_hero.transform.position.x, -0.05f, 0.05f);
 
         Play.Run("tap 0 5", "wait 1");
-        Assert.InRange(Hero.s_hero.transform.position.y, 1.7f, 2.0f);
+        Assert.InRange(Hero.s_hero.transform.position.y, 1.89f, 1.91f);
+        Play.Run("tap 0 5", "wait 1");
+        Assert.InRange(Hero.s_hero.transform.position.y, 1.89f, 1.91f);
     }
 
     [Fact]
