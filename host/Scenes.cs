@@ -58,6 +58,10 @@ public static class Scenes
         Villager<DougaNPC>("DougaVillager", 2.5f, 2.5f, "たくさん冒険したら、いいものをあげるよ。");
         FriendNPC friend = Villager<FriendNPC>("FriendVillager", -5f, 2.5f);
         friend.friendTextSet = new FriendTextSet { friendNumber = 0, talkList = new[] { "やあ、旅の人。", "ぼくも魔物と戦いたいんだ。", "赤の秘石をくれたら一緒に行くよ！" }, value = 3, noString = "そっか……気が向いたらまた来てね。" };
+        FriendNPC friend1 = Villager<FriendNPC>("FriendVillager1", -2.5f, -5f);
+        friend1.friendTextSet = new FriendTextSet { friendNumber = 1, talkList = new[] { "おれは旅の剣士だ。", "腕がなまって仕方ない。", "赤の秘石があれば手を貸そう。" }, value = 8, noString = "ふん、また声をかけてくれ。" };
+        FriendNPC friend2 = Villager<FriendNPC>("FriendVillager2", 2.5f, -5f);
+        friend2.friendTextSet = new FriendTextSet { friendNumber = 2, talkList = new[] { "わたしは森の魔法使い。", "魔王のことが気になるの。", "赤の秘石をたくさんくれるなら、ついていくわ。" }, value = 15, noString = "残念。わたしはここで待ってるわ。" };
         Villager<ItemShopNPC>("ItemShop", -2.5f, -2.5f);
         Villager<ItemShopNPC>("RareShop", 2.5f, -2.5f).gameObject.tag = "RareShop";
         Villager<SoubiShopNPC>("SoubiShop", 0f, -2.5f);

@@ -41,27 +41,34 @@ public class PanelTests
         Assert.Equal(35, SaveData.Instance.moneyData.redCrystal);
     }
 
-    // Walks to the FriendVillager, talks and reads its lines up to the question.
-    static string AskRecruit()
+    // Walks to the villager at (x, y) who recruits a companion, talks and reads its lines up to the question.
+    static string AskRecruit(string x = "-5", string y = "2.5", string firstLine = "やあ、旅の人。")
     {
-        Play.Run("tap -5 2.5", "wait 2", "tap -5 2.5", "wait 0.2");
-        Assert.Contains("TalkText: やあ、旅の人。", Play.Show());
+        string tap = "tap " + x + " " + y;
+        Play.Run(tap, "wait 2", tap, "wait 0.2");
+        Assert.Contains("TalkText: " + firstLine, Play.Show());
         return Play.Run("press FriendTextBox", "press FriendTextBox", "show");
     }
 
     [Fact]
-    public void RecruitCompanionForThreeRedCrystals()
+    public void RecruitCompanionsForRedCrystalsEachFromItsVillager()
     {
-        Play.Home();
+        Play.Home(save => save.moneyData.redCrystal = 11);
         Assert.Contains("ValueText: x 3", AskRecruit());
         Play.Run("press FriendTextBox/YesButton", "wait 1.2");
-        Assert.Equal(2, SaveData.Instance.moneyData.redCrystal);
+        Assert.Equal(8, SaveData.Instance.moneyData.redCrystal);
         Assert.Equal(1, SaveData.Instance.friendDataList[0].getBoolInt);
         string screen = Play.Show();
         Assert.Contains("MsgText: <color=yellow>Mina</color>", screen);
-        Assert.DoesNotContain("object FriendVillager", screen);
+        Assert.DoesNotContain("object FriendVillager ", screen);
         Play.Run("press FriendTextBox");
         Assert.DoesNotContain("FriendTextBox", Play.Show());
+
+        Assert.Contains("ValueText: x 8", AskRecruit("-2.5", "-5", "おれは旅の剣士だ。"));
+        Play.Run("press FriendTextBox/YesButton", "wait 1.2");
+        Assert.Equal(0, SaveData.Instance.moneyData.redCrystal);
+        Assert.Equal(1, SaveData.Instance.friendDataList[1].getBoolInt);
+        Assert.Contains("MsgText: <color=yellow>Garo</color>", Play.Show());
     }
 
     [Fact]
