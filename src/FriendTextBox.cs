@@ -54,6 +54,11 @@ public class FriendTextBox : MonoBehaviour
 
       ShowTalkText();
 
+      // A single line is also the last one: the first press shows it again with yes and no.
+      if (textSet.talkList.Length == 1)
+      {
+         count = 0;
+      }
 
    }
 

@@ -85,6 +85,12 @@ public class PanelTests
 
         Play.Home(save => save.moneyData.redCrystal = 2);
         Assert.Contains("button CommonCanvas/FriendTextBox/YesButton (off)", AskRecruit());
+
+        Play.Home();
+        Array.Find(UnityEngine.Object.FindObjectsOfType<FriendNPC>(), f => f.name == "FriendVillager").friendTextSet.talkList = new[] { "やあ、旅の人。" };
+        AskRecruit();
+        Play.Run("press FriendTextBox/NoButton", "press FriendTextBox");
+        Assert.DoesNotContain("FriendTextBox", Play.Show());
     }
 
     [Fact]
