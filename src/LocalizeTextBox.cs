@@ -10,7 +10,9 @@ public class LocalizeTextBox : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         Text thisText = GetComponent<Text>();
-        if (Application.systemLanguage == SystemLanguage.Chinese)
+        if (Application.systemLanguage == SystemLanguage.Chinese
+            || Application.systemLanguage == SystemLanguage.ChineseSimplified
+            || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
             if(chaiText.Length != 0)
             {

@@ -194,6 +194,9 @@ public class StoryTests
             Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "Chinese");
             Play.Home();
             Assert.Contains("text HomeCanvas/Sign: 起始之村\n", Play.Show());
+            Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "ChineseSimplified");
+            Play.Home();
+            Assert.Contains("text HomeCanvas/Sign: 起始之村\n", Play.Show());
 
             Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", "Japanese");
             Play.Home();
