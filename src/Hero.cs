@@ -131,7 +131,7 @@ public class Hero : MonoBehaviour {
 					AttackCalc(hitEnemyList[0]);
 				}else{
 					hitEnemyList.RemoveAt(0);
-					isHitedEnemy = false;
+					AtkStop();
 				}
 			}else if(hitEnemyList.Count == 0){
 				isHitedEnemy = false;
@@ -376,8 +376,8 @@ public class Hero : MonoBehaviour {
 	}
 	public void AddMoney(int addAmount){
 		//所持金の加算
-		SavableSingleton<SaveData>.Instance.moneyData.gold = addAmount * 100; //小計（円）
-		SavableSingleton<SaveData>.Instance.moneyData.redCrystal = addAmount; //小計（クリスタル）
+		SavableSingleton<SaveData>.Instance.moneyData.gold += addAmount * 100; //小計（円）
+		SavableSingleton<SaveData>.Instance.moneyData.redCrystal += addAmount; //小計（クリスタル）
 		SavableSingleton<SaveData>.Instance.Save();	// データの保存
 	}
 	public void AddItem(int num){

@@ -62,6 +62,22 @@ public class FightTests
         Play.Run("wait 1.8");
         Assert.True(enemy.GetComponent<Collider2D>().enabled);
         Assert.True(enemy.status.hp > 0 && enemy.status.hp == enemy.maxHp);
+
+        long gold = SaveData.Instance.moneyData.gold;
+        int redCrystal = SaveData.Instance.moneyData.redCrystal;
+        Hero.s_hero.AddMoney(2);
+        Assert.Equal(gold + 200, SaveData.Instance.moneyData.gold);
+        Assert.Equal(redCrystal + 2, SaveData.Instance.moneyData.redCrystal);
+
+        // Two enemies touch the hero and the first falls to another hand: the hero goes on to the second.
+        Play.Start("Game1");
+        Foe("Enemy").transform.position = Hero.s_hero.transform.position + new Vector3(0f, 0.4f, 0f);
+        Foe("StrongEnemy").transform.position = Hero.s_hero.transform.position + new Vector3(0.1f, 0.4f, 0f);
+        WaitFor(() => Hero.s_hero.hitEnemyList.Count == 2, 1f);
+        Hero.s_hero.hitEnemyList[0].status.hp = 0;
+        Enemy other = Hero.s_hero.hitEnemyList[1];
+        WaitFor(() => other.status.hp < other.maxHp, 5f);
+        Assert.True(other.status.hp < other.maxHp);
     }
 
     // A new game at Game8 with that gold and red crystals, where the first enemy beats the hero.
