@@ -194,7 +194,7 @@ public class Friend : MonoBehaviour {
 		int dmg = AtkCalc(enemy);
 		if(dmg == 0){
 			//防御力>ダメージの場合
-			dmg = (int)(1.0f * Random.Range(0.7f, 1.3f));
+			dmg = Mathf.RoundToInt(1.0f * Random.Range(0.7f, 1.3f));
 			enemy.status.hp -= dmg;
 			EffectCanvas.ShowDamageText(enemy.transform.position,dmg + "");
 

@@ -128,7 +128,7 @@ public class MagicRay : MonoBehaviour
 			long nowDamage = damage;
 			if (damage <= 0)
 			{
-				nowDamage = (int)(1 * Random.Range(0.7f, 1.3f));
+				nowDamage = Mathf.RoundToInt(1 * Random.Range(0.7f, 1.3f));
 			}
 
 			Vector3 enemyPos = hitEnemy.transform.position;

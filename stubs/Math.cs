@@ -266,6 +266,11 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
+        public static int RoundToInt(float f)
+        {
+            return (int)Math.Round(f);
+        }
+
         public static float Log10(float f)
         {
             return (float)Math.Log10(f);

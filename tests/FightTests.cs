@@ -229,7 +229,7 @@ public class FightTests
     }
 
     [Fact]
-    public void AttackMissesOnlyAgainstLuckierEnemyAndWeakHitDoesAtMostOne()
+    public void AttackMissesOnlyAgainstLuckierEnemyAndWeakHitDoesOne()
     {
         Play.Start("Game1");
         Hero hero = Hero.s_hero;
@@ -248,7 +248,7 @@ public class FightTests
         enemy.status.def = 1000;
         Assert.Equal(0, hero.AtkCalc(enemy));
         hero.AttackCalc(enemy);
-        Assert.InRange(enemy.status.hp, hp - 1, hp);
+        Assert.Equal(hp - 1, enemy.status.hp);
         Assert.True(Shown(g => g.goldText.text == (hp - enemy.status.hp).ToString()));
     }
 
