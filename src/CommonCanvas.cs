@@ -70,9 +70,9 @@ public class CommonCanvas : MonoBehaviour
 
         // The count includes this object, so a copy brought by a later scene destroys itself, and
         // the first canvas, the frame rate and s_commonCanvas stay in place.
-        GameObject[] obj = GameObject.FindGameObjectsWithTag("CommonCanvas");
+        GameObject[] canvases = GameObject.FindGameObjectsWithTag("CommonCanvas");
 
-        if (1 < obj.Length)
+        if (1 < canvases.Length)
         {
             Destroy(this.gameObject);
         }
@@ -89,7 +89,7 @@ public class CommonCanvas : MonoBehaviour
             // every slot is then filled with a new FriendData and saved.
             try
             {
-                var no = SavableSingleton<SaveData>.Instance.friendDataList[0].getBoolInt;
+                var getBoolInt = SavableSingleton<SaveData>.Instance.friendDataList[0].getBoolInt;
             }
             catch (NullReferenceException)
             {

@@ -29,9 +29,9 @@ public class EffectCanvas : MonoBehaviour
        
        // Only the first tagged canvas survives scene loads and becomes s_effectCanvas; later
        // copies destroy themselves.
-       GameObject[] obj = GameObject.FindGameObjectsWithTag("EffectCanvas");
+       GameObject[] canvases = GameObject.FindGameObjectsWithTag("EffectCanvas");
 
-       if (1 < obj.Length)
+       if (1 < canvases.Length)
        {
            Destroy(this.gameObject);
        }
@@ -66,10 +66,10 @@ public class EffectCanvas : MonoBehaviour
    
    public static void ShowEnemyCreate(Vector3 pos)
    {
-       GameObject text = s_effectCanvas.enemyCreatePool.GetInstance();
-       Debug.Log(text);
-       text.transform.SetParent(s_effectCanvas.enemyCreatePool.transform);
-       text.transform.position = pos;
-       text.transform.localScale = new Vector3(1,1,1);
+       GameObject effect = s_effectCanvas.enemyCreatePool.GetInstance();
+       Debug.Log(effect);
+       effect.transform.SetParent(s_effectCanvas.enemyCreatePool.transform);
+       effect.transform.position = pos;
+       effect.transform.localScale = new Vector3(1,1,1);
    }
 }

@@ -36,11 +36,11 @@ public class FriendStatus{
 		speed = kiso_sp + (int)(rate_sp * plusAmount);
 		luck = kiso_luck + (int)(rate_luck * plusAmount);
 
-		float num = 2.0f - Mathf.Log10(speed) / 1.5f;
-		if(num < 0.13f){
-			num = 0.13f;
+		float atkInterval = 2.0f - Mathf.Log10(speed) / 1.5f;
+		if(atkInterval < 0.13f){
+			atkInterval = 0.13f;
 		}
-		speed = num;
+		speed = atkInterval;
 		maxHp = hp;
 	}
 
@@ -343,13 +343,13 @@ public class Friend : MonoBehaviour {
 		float minDist = 0;
 		GameObject minDistObj = null;
 
-		foreach(Enemy obj in FindObjectsOfType(typeof(Enemy))){
-			if((obj as Enemy).status.hp > 0){
-				dist = Vector2.Distance(obj.transform.position,nowObj.transform.position);
+		foreach(Enemy enemy in FindObjectsOfType(typeof(Enemy))){
+			if(enemy.status.hp > 0){
+				dist = Vector2.Distance(enemy.transform.position,nowObj.transform.position);
 			}
 			if(minDist == 0 || minDist > dist){
 				minDist = dist;
-				minDistObj = obj.gameObject;
+				minDistObj = enemy.gameObject;
 			}
 		}
 		if(minDist != 0 && minDist < 4.0f){

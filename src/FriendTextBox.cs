@@ -28,7 +28,7 @@ public class FriendTextBox : MonoBehaviour
 
    private GameObject friendObject;
 
-   public void Init(FriendTextSet frined,GameObject friendNPC)
+   public void Init(FriendTextSet friendTextSet,GameObject friendNPC)
    {
       CommonCanvas.isSomeThingPanelOpen = true;
 
@@ -46,7 +46,7 @@ public class FriendTextBox : MonoBehaviour
       kakkoText.SetActive(true);
 
 
-      textSet = frined;
+      textSet = friendTextSet;
       this.gameObject.SetActive(true);
 
       count = 0;
@@ -88,7 +88,7 @@ public class FriendTextBox : MonoBehaviour
       // A null set or a null line list closes the box immediately.
       try
       {
-         var no = textSet.talkList.Length;
+         var lineCount = textSet.talkList.Length;
          
       }
       catch (NullReferenceException e)

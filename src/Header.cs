@@ -12,8 +12,8 @@ public class Header : MonoBehaviour
     public GameObject[] headerButton;
 
     private void Awake() {
-        Header[] obj = FindObjectsOfType<Header>();
-        if(obj.Length > 1) {
+        Header[] headers = FindObjectsOfType<Header>();
+        if(headers.Length > 1) {
             Destroy(gameObject);
         }
         else {

@@ -27,8 +27,8 @@ public class HeroStatus{
 	[HideInInspector]public int kiso_luck;
 
 	public void HeroStatusInit(){
-		float num = SavableSingleton<SaveData>.Instance.heroSaveData.pointList[0];
-		kiso_hp = BASIC_HP + (int)(num * (num / 10.0f + 1.0f) * 32.0f) ;
+		float hpPoint = SavableSingleton<SaveData>.Instance.heroSaveData.pointList[0];
+		kiso_hp = BASIC_HP + (int)(hpPoint * (hpPoint / 10.0f + 1.0f) * 32.0f) ;
 		kiso_atk = 3 + SavableSingleton<SaveData>.Instance.heroSaveData.pointList[1] * 3;
 		kiso_def = 1 + SavableSingleton<SaveData>.Instance.heroSaveData.pointList[2] * 2;
 		kiso_sp = 1 + SavableSingleton<SaveData>.Instance.heroSaveData.pointList[3];
@@ -45,11 +45,11 @@ public class HeroStatus{
 		int sp = kiso_sp + Soubi.s_soubi.bukiList[buki_num].speed + Soubi.s_soubi.bouguList[bougu_num].speed;
 		Hero.s_hero.touchPoint.MoveSpeedInit(sp);
 		
-		float num2 = 2.0f - Mathf.Log10(sp) / 1.5f;
-		if(num2 < 0.13f){
-			num2 = 0.13f;
+		float atkInterval = 2.0f - Mathf.Log10(sp) / 1.5f;
+		if(atkInterval < 0.13f){
+			atkInterval = 0.13f;
 		}
-		speed = num2;
+		speed = atkInterval;
 
 		luck = kiso_luck + Soubi.s_soubi.bukiList[buki_num].luck + Soubi.s_soubi.bouguList[bougu_num].luck;
 		maxHp = hp;

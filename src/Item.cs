@@ -28,7 +28,7 @@ public class Item : MonoBehaviour
         {
             try
             {
-                int nnn = SavableSingleton<SaveData>.Instance.itemSaveDataList[i].haveAmount;
+                int haveAmount = SavableSingleton<SaveData>.Instance.itemSaveDataList[i].haveAmount;
             }
             catch (System.NullReferenceException e)
             {

@@ -56,9 +56,9 @@ public class SoundManager : MonoBehaviour {
 
         // The count includes this object, so a second copy that arrives with a new scene destroys
         // itself and the first one stays.
-        GameObject[] obj = GameObject.FindGameObjectsWithTag("SoundManager");
+        GameObject[] managers = GameObject.FindGameObjectsWithTag("SoundManager");
 
-        if (1 < obj.Length)
+        if (1 < managers.Length)
         {
             Destroy(this.gameObject);
         }

@@ -50,11 +50,11 @@ public class TextBox : MonoBehaviour {
         isTalkTextBool = true;
         TextInit();
         gameObject.SetActive(true);
-        int num = Random.Range(0, randomList.Length);
+        int index = Random.Range(0, randomList.Length);
 
         SoundManager.Instance.PlaySE(3);
         try {
-            talkText.text = randomList[num];
+            talkText.text = randomList[index];
         }
         catch (System.IndexOutOfRangeException) {
             talkText.text = "!!!";
@@ -68,15 +68,15 @@ public class TextBox : MonoBehaviour {
         TextInit();
         gameObject.SetActive(true);
 
-        int num = SavableSingleton<SaveData>.Instance.eventRank;
+        int rank = SavableSingleton<SaveData>.Instance.eventRank;
 
-        if (num >= levelTextList.Length) {
-            num = levelTextList.Length - 1;
+        if (rank >= levelTextList.Length) {
+            rank = levelTextList.Length - 1;
         }
 
         SoundManager.Instance.PlaySE(3);
         try {
-            talkText.text = levelTextList[num];
+            talkText.text = levelTextList[rank];
         }
         catch (System.IndexOutOfRangeException) {
             talkText.text = "!!!";
@@ -111,7 +111,7 @@ public class TextBox : MonoBehaviour {
 //  Boxをタッチして移行
     public void PressBoxButton() {
         try {
-            int num = gotMsgList.Length;
+            int msgCount = gotMsgList.Length;
         }
         catch(System.NullReferenceException) {
             gameObject.SetActive(false);
@@ -132,7 +132,7 @@ public class TextBox : MonoBehaviour {
 
     public void PressBoxButtonProloge() {
         try {
-            int num = gotMsgList.Length;
+            int msgCount = gotMsgList.Length;
         }
         catch (System.NullReferenceException) {
             gameObject.SetActive(false);

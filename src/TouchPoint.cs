@@ -50,8 +50,8 @@ public class TouchPoint : MonoBehaviour {
 
     public void MoveSpeedInit(float getSpeed)
     {
-        float udpateSpeed = 9 + (getSpeed / 18f);
-        speed = Mathf.Min(udpateSpeed, 18);
+        float updateSpeed = 9 + (getSpeed / 18f);
+        speed = Mathf.Min(updateSpeed, 18);
     }
 
     void FixedUpdate(){
