@@ -236,8 +236,7 @@ public class CommonCanvas : MonoBehaviour
         // link and a hashtag.
         if (msg == string.Empty)
         {
-            string url = string.Empty;
-            url = "https://play.google.com/store/apps/details?id=com.ralbevia.yupara";
+            string url = "https://play.google.com/store/apps/details?id=com.ralbevia.yupara";
 
              msg = "【拡散希望】村の女の子のおじいちゃんが地下闘技場を建設中。完成にはツイートが多く必要です！ 勇者のパラドックス\n" + url + "\n #勇パラ";
 

@@ -64,7 +64,7 @@ public class Enemy : MonoBehaviour {
         childImage = transform.FindChild("EnemyImage").gameObject;
         childBar = transform.FindChild("HpBarBG").gameObject;
         childAtkBar = transform.FindChild("AtkBarBG").gameObject;
-        atkBar = transform.FindChild("AtkBarBG/AtkBar").transform;
+        atkBar = transform.FindChild("AtkBarBG/AtkBar");
         anim = GetComponent<Animator>();
         anim.enabled = false;
 

@@ -321,8 +321,8 @@ public class Friend : MonoBehaviour {
 		//ダメージ算出
 		float coe = Mathf.Min(friendStatus.atk / (e.status.def + 1.0f),1.0f);	//防御力補正係数算出
 		float dmg = Mathf.Max(1.0f, (friendStatus.atk - e.status.def) / 18.0f);			//ダメージ差分補正係数
-		long damage = (int)((friendStatus.atk * coe * dmg) * Random.Range(0.9f, 1.1f));	//ダメージ決定
-		return (int)damage;
+		int damage = (int)((friendStatus.atk * coe * dmg) * Random.Range(0.9f, 1.1f));	//ダメージ決定
+		return damage;
 	}
 
 	//Heroによるクリティカル計算

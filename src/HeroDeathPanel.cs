@@ -25,7 +25,7 @@ public class HeroDeathPanel : MonoBehaviour
         int amount = SavableSingleton<SaveData>.Instance.moneyData.gold / 2;
         SavableSingleton<SaveData>.Instance.moneyData.gold = amount;
         SavableSingleton<SaveData>.Instance.Save();
-        buttonParent.gameObject.SetActive(false);
+        buttonParent.SetActive(false);
         SoundManager.Instance.volume.BGM = 0.3f;
         StartCol();
     }
@@ -37,7 +37,7 @@ public class HeroDeathPanel : MonoBehaviour
     IEnumerator ButtonOpenCol() {
         SoundManager.Instance.PlaySE(10);
         yield return new WaitForSeconds(4f);
-        buttonParent.gameObject.SetActive(true);
+        buttonParent.SetActive(true);
     }
 
     IEnumerator WaitClose() {

@@ -55,7 +55,7 @@ public class ItemPanel : MonoBehaviour
         SoundManager.Instance.PlaySE(1);
         Hero.s_hero.touchPoint.WaitHero();
         gameObject.SetActive(false);
-        foreach (Transform n in contentBG.transform)
+        foreach (Transform n in contentBG)
         {
             Destroy(n.gameObject);
         }

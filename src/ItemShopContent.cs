@@ -54,7 +54,7 @@ public class ItemShopContent : MonoBehaviour
         SavableSingleton<SaveData>.Instance.moneyData.gold -= selfItemScript.itemStatus.value;
         haveAmountText.text = "所持数 x " + SavableSingleton<SaveData>.Instance.itemSaveDataList[selfIndex].haveAmount;
 
-        foreach(Transform n in CommonCanvas.s_commonCanvas.itemShopPanel.contentBG.transform)
+        foreach(Transform n in CommonCanvas.s_commonCanvas.itemShopPanel.contentBG)
         {
             n.GetComponent<ItemShopContent>().CheckButton();
         }

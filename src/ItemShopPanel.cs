@@ -24,7 +24,7 @@ public class ItemShopPanel : MonoBehaviour
 
     public void Init()
     {
-        foreach(Transform n in contentBG.transform)
+        foreach(Transform n in contentBG)
         {
             Destroy(n.gameObject);
         }
@@ -61,7 +61,7 @@ public class ItemShopPanel : MonoBehaviour
         SoundManager.Instance.PlaySE(1);
         Hero.s_hero.touchPoint.WaitHero();
         gameObject.SetActive(false);
-        foreach (Transform n in contentBG.transform)
+        foreach (Transform n in contentBG)
         {
             Destroy(n.gameObject);
         }

@@ -35,8 +35,7 @@ public class ReviewPanel : MonoBehaviour
 
     public void PressReviewButton()
     {
-        string url = string.Empty;
-        url = "https://play.google.com/store/apps/details?id=com.ralbevia.yupara";
+        string url = "https://play.google.com/store/apps/details?id=com.ralbevia.yupara";
         Application.OpenURL(url);
 
         this.gameObject.SetActive(false);

@@ -79,8 +79,7 @@ public class SoubiKyokaContent : MonoBehaviour
 		if (listIndex < 100)
 		{
 			SavableSingleton<SaveData>.Instance.bukiSaveDataList[listIndex].plusAmount++;
-            var i = SavableSingleton<SaveData>.Instance.bukiSaveDataList[listIndex].plusAmount;
-            Soubi.s_soubi.bukiList[listIndex].Init(i);
+			Soubi.s_soubi.bukiList[listIndex].Init(SavableSingleton<SaveData>.Instance.bukiSaveDataList[listIndex].plusAmount);
 			selfStatus = Soubi.s_soubi.bukiList[listIndex];
 
 			SavableSingleton<SaveData>.Instance.moneyData.blueCrystal -= Soubi.s_soubi.bukiList[listIndex].cost;
@@ -89,8 +88,7 @@ public class SoubiKyokaContent : MonoBehaviour
 		else if(listIndex >= 100 && listIndex < 200)
 		{
 			SavableSingleton<SaveData>.Instance.bouguSaveDataList[listIndex - 100].plusAmount++;
-            var i = SavableSingleton<SaveData>.Instance.bouguSaveDataList[listIndex - 100].plusAmount;
-            Soubi.s_soubi.bouguList[listIndex - 100].Init(i);
+			Soubi.s_soubi.bouguList[listIndex - 100].Init(SavableSingleton<SaveData>.Instance.bouguSaveDataList[listIndex - 100].plusAmount);
 			selfStatus = Soubi.s_soubi.bouguList[listIndex - 100];
 
 			SavableSingleton<SaveData>.Instance.moneyData.blueCrystal -= Soubi.s_soubi.bouguList[listIndex - 100].cost;

@@ -107,7 +107,7 @@ public class SoubiPanel : MonoBehaviour
 	{
 		SoundManager.Instance.PlaySE(1);
 
-		foreach (Transform t in contentBG.transform)
+		foreach (Transform t in contentBG)
 		{
 			Destroy(t.gameObject);
 		}

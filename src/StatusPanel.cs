@@ -135,8 +135,7 @@ public class StatusPanel : MonoBehaviour {
     }
 
     public void PressTwieetButton() {
-        string id = string.Empty;
-        id = "https://play.google.com/store/apps/details?id=com.example.app";
+        string id = "https://play.google.com/store/apps/details?id=com.example.app";
         string s = "勇パラRPG　現在レベル" + Hero.s_hero.status.level + "\n転生回数" 
             + SavableSingleton<SaveData>.Instance.heroSaveData.tenseiCount + "\n" + id + "\n \n #勇パラ";
 
